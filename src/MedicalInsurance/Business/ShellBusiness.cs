@@ -30,7 +30,7 @@ namespace MedicalInsurance.Business
                         data.HospitalNO = FIChooseForm.hospitalNO;
                         data.DLLName = FIChooseForm.dllName;
                         data.CenterURL = FIChooseForm.centerURL;
-                        data.AreaCode = FIChooseForm.areaCode;
+                        data.hospitalMedInsuAreaCode = FIChooseForm.areaCode;
                         data.HospitalDr = hospID;
                         data.HospitalName = FIChooseForm.hospitalName;
                         data.InterfaceID = FIChooseForm.interfaceID;

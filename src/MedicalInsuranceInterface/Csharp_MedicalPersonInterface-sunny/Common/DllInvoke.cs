@@ -55,7 +55,7 @@ namespace MedicalInsurance.Common
                         GlobalVariables.writeLog("outMes:" + outMes.ToString());
                         Newtonsoft.Json.Linq.JObject objInput = new Newtonsoft.Json.Linq.JObject();
                         objInput.Add("errorCode", -1);
-                        objInput.Add("errirMessage", outMes);
+                        objInput.Add("errorMessage", outMes);
                         objValue = objInput;
                         return objValue;
                     }

@@ -77,7 +77,7 @@ namespace MedicalInsurance.Common
 
                 //文件下载到的路径，即选用存储地址
                 string baseDir = Path.GetFullPath(Environment.CurrentDirectory);
-                string filePath = Path.GetFullPath(baseDir + "\\" + fileStr);
+                string filePath = Path.GetFullPath(Path.Combine(baseDir, fileStr));
                 string basePrefix = baseDir.EndsWith(Path.DirectorySeparatorChar.ToString()) ? baseDir : baseDir + Path.DirectorySeparatorChar;
                 if (!filePath.StartsWith(basePrefix, StringComparison.OrdinalIgnoreCase))
                 {

@@ -1,0 +1,30 @@
+-- 替身IRIS服务的数据：医保平台、HIS与医保中心
+CREATE TABLE CB_HOSPITAL (hospitalID INTEGER, HisHospital_Dr TEXT, hospitalName TEXT);
+INSERT INTO CB_HOSPITAL VALUES (2, '2', '示例第二人民医院');
+INSERT INTO CB_HOSPITAL VALUES (3, '3', '示例第三人民医院');
+INSERT INTO CB_HOSPITAL VALUES (4, '3', '示例第三人民医院分院');
+
+CREATE TABLE INTERFACE (ID INTEGER, InterfaceID TEXT, HospitalDr INTEGER, HospitalNO TEXT, HospitalName TEXT,
+    CenterURL TEXT, DLLName TEXT, hospitalMedInsuAreaCode TEXT, operatoType TEXT, operatorNO TEXT, operatorName TEXT, InsuRegionDr INTEGER);
+INSERT INTO INTERFACE VALUES (11, 'GJYB', 2, 'H33010200001', '示例第二人民医院', 'http://127.0.0.1:52773/center', 'DordaVik.dll', '330102', '1', 'CZY001', '张三', 1);
+INSERT INTO INTERFACE VALUES (12, 'SJYB', 2, 'H33010200002', '示例第二人民医院', 'http://127.0.0.1:52773/center', 'DordaVik.dll', '330100', '1', 'CZY002', '李四', 2);
+
+CREATE TABLE INSU_REGION (InsuRegionDr INTEGER, InsuRegionInterfaceDr TEXT);
+INSERT INTO INSU_REGION VALUES (1, '101');
+INSERT INTO INSU_REGION VALUES (2, '102');
+
+-- HisType 为调用方目录类型加一
+CREATE TABLE DIRECTORY (HospitalDr INTEGER, InterfaceDr INTEGER, HisType INTEGER, Code TEXT, Name TEXT, VersionNO INTEGER);
+INSERT INTO DIRECTORY VALUES (2, 11, 2, 'XY0001', '阿莫西林胶囊', 1);
+INSERT INTO DIRECTORY VALUES (2, 11, 2, 'XY0002', '阿司匹林肠溶片', 1);
+INSERT INTO DIRECTORY VALUES (2, 11, 2, 'XY0003', '布洛芬缓释胶囊', 2);
+INSERT INTO DIRECTORY VALUES (2, 11, 2, 'XY0004', '头孢克肟片', 2);
+INSERT INTO DIRECTORY VALUES (2, 11, 2, 'XY0005', '维生素C片', 2);
+INSERT INTO DIRECTORY VALUES (2, 11, 3, 'ZL0001', '普通门诊诊查费', 1);
+
+CREATE TABLE HIS_HOSPITAL (hospID TEXT, hospCode TEXT, hospName TEXT);
+INSERT INTO HIS_HOSPITAL VALUES ('2', 'HOS002', '示例第二人民医院');
+INSERT INTO HIS_HOSPITAL VALUES ('3', 'HOS003', '示例第三人民医院');
+
+CREATE TABLE CENTER_FILE (filename TEXT, content TEXT);
+INSERT INTO CENTER_FILE VALUES ('1301_20261201.txt', 'XY0001	阿莫西林胶囊	1');
