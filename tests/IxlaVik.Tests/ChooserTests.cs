@@ -1,3 +1,6 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Windows.Forms;
 using MedicalInsurance.Business;
 using MedicalInsurance.Common;
@@ -38,19 +41,41 @@ namespace IxlaVik.Tests
         }
 
         [Fact]
-        public void PlatformNotAnsweringGivesMinus1WithTradeName()
+        public void PlatformNotAnsweringGivesMinus1WithTradeNameAndCause()
         {
             string url = GlobalVariables.insuIrisServiceURL;
-            GlobalVariables.insuIrisServiceURL = "http://127.0.0.1:1/insu";
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            // 读完请求后不应答就断开
+            listener.BeginAcceptTcpClient(ar =>
+            {
+                using (TcpClient client = listener.EndAcceptTcpClient(ar))
+                {
+                    byte[] buffer = new byte[4096];
+                    string request = "";
+                    int read = 1;
+                    while (read > 0 && !(request.Contains("\r\n\r\n") && request.EndsWith("}")))
+                    {
+                        read = client.GetStream().Read(buffer, 0, buffer.Length);
+                        request += Encoding.UTF8.GetString(buffer, 0, read);
+                    }
+                }
+            }, null);
             try
             {
-                JObject answer = new InsuServices().getInterface();
+                foreach (string deadURL in new[] { "http://127.0.0.1:1/insu", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/insu" })
+                {
+                    GlobalVariables.insuIrisServiceURL = deadURL;
+                    JObject answer = new InsuServices().getInterface();
 
-                Assert.Equal(-1, (int)answer["errorCode"]);
-                Assert.Contains("获取接口信息", (string)answer["errorMessage"]);
+                    Assert.Equal(-1, (int)answer["errorCode"]);
+                    Assert.Contains("获取接口信息", (string)answer["errorMessage"]);
+                    Assert.DoesNotContain("Object reference not set", (string)answer["errorMessage"]);
+                }
             }
             finally
             {
+                listener.Stop();
                 GlobalVariables.insuIrisServiceURL = url;
             }
         }

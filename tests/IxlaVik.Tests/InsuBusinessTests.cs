@@ -92,6 +92,9 @@ namespace IxlaVik.Tests
             Assert.Equal("XY0001\t阿莫西林胶囊\t1", File.ReadAllText(path));
             Assert.Equal(-1, (int)missing["errorCode"]);
             File.Delete(path);
+            // 下载失败后文件已关闭
+            new FileStream("none.txt", FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+            File.Delete("none.txt");
         }
 
         [Fact]

@@ -38,6 +38,7 @@ namespace MedicalInsurance.Common
             {
                 writer = null;
                 GlobalVariables.writeLog("连接服务器失败!");
+                throw;
             }
             //将请求参数写入流
             writer.Write(payload, 0, payload.Length);
@@ -52,6 +53,10 @@ namespace MedicalInsurance.Common
             catch (WebException e)
             {
                 resp = e.Response as HttpWebResponse;
+                if (resp == null)
+                {
+                    throw;
+                }
             }
 
             //获取HTTP响应的Stream对象  
@@ -69,6 +74,7 @@ namespace MedicalInsurance.Common
         /// <param name="strParams">请求参数</param>
         public Boolean Download(string url, string strParams)
 	    {
+            FileStream objFs = null;
             try
             {
                 //解析要下载的文件名
@@ -89,7 +95,7 @@ namespace MedicalInsurance.Common
                     File.Delete(filePath);
                 }
 
-                FileStream objFs = new FileStream(filePath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
+                objFs = new FileStream(filePath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
                 string strURL = url;
                 //创建一个HTTP请求  
                 HttpWebRequest request;
@@ -115,6 +121,7 @@ namespace MedicalInsurance.Common
                 {
                     writer = null;
                     Console.Write("连接服务器失败!");
+                    throw;
                 }
                 //将请求参数写入流
                 writer.Write(payload, 0, payload.Length);
@@ -144,6 +151,10 @@ namespace MedicalInsurance.Common
             }
             catch (Exception)
             {
+                if (objFs != null)
+                {
+                    objFs.Close();
+                }
                 return false;
             }
         }
