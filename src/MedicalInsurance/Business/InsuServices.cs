@@ -1,17 +1,8 @@
 using System;
-using System.Windows.Forms;
-
-using Microsoft.Win32;
-
-
 using MedicalInsurance.Helper;
-
-
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-
-
 using MedicalInsurance.Common;
+
 namespace MedicalInsurance.Business
 {
     class InsuServices
@@ -135,8 +126,7 @@ namespace MedicalInsurance.Business
                     }
                     if (Int32.Parse(jsonObjOut["result"]["total"].ToString()) == 1)
                     {
-                        JArray jarray = new JArray();
-                        jarray = JArray.FromObject(jsonObjOut["result"]["rows"]);
+                        JArray jarray = JArray.FromObject(jsonObjOut["result"]["rows"]);
 
                         hospDr = jarray[0]["hospitalID"].ToString();
                         return 0;
@@ -203,8 +193,7 @@ namespace MedicalInsurance.Business
                     return jsonInterface;     //处理失败
                 }
 
-                JArray jmbs = new JArray();
-                jmbs = JArray.FromObject(jsonInterface["result"]["data"]);
+                JArray jmbs = JArray.FromObject(jsonInterface["result"]["data"]);
                 JToken jsonToken = jmbs[0];
                 if (jsonToken == null)
                 {

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using Newtonsoft.Json;
 using MedicalInsurance.Helper;
 
 namespace MedicalInsurance.Common
@@ -51,8 +50,8 @@ namespace MedicalInsurance.Common
                             inMes = ex.InnerException.Message;
                         }
                         outMes = ex.Message;
-                        GlobalVariables.writeLog("inMes:" + inMes.ToString());
-                        GlobalVariables.writeLog("outMes:" + outMes.ToString());
+                        GlobalVariables.writeLog("inMes:" + inMes);
+                        GlobalVariables.writeLog("outMes:" + outMes);
                         Newtonsoft.Json.Linq.JObject objInput = new Newtonsoft.Json.Linq.JObject();
                         objInput.Add("errorCode", -1);
                         objInput.Add("errorMessage", outMes);
@@ -65,11 +64,10 @@ namespace MedicalInsurance.Common
             catch (Exception ex)
             {
                 string inMes = "";
-                string outMes = "";
                 if (ex.InnerException != null)
                 {
                     inMes = ex.InnerException.Message;
-                    GlobalVariables.writeLog("inMes:" + inMes.ToString());
+                    GlobalVariables.writeLog("inMes:" + inMes);
                 }
                 objValue = JsonHelper.getIrisExceptionJson(-1, "DLL名：" + DllFileName + "，命名空间：" + NameSpace + ",类名：" + ClassName + ",方法名：" + MethodName + ",调用(ManagedInvoke)异常：", ex.Message);
             }

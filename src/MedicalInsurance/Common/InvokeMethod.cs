@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Text;
 using System.Net;
 using System.IO;
@@ -12,20 +11,17 @@ namespace MedicalInsurance.Common
         {
             GlobalVariables.writeLog("URL:" + Url);
             GlobalVariables.writeLog("jsonParas:" + jsonParas);
-            string strURL = Url;
             //创建一个HTTP请求  
             HttpWebRequest request;
-            request = (HttpWebRequest)WebRequest.Create(strURL);
+            request = (HttpWebRequest)WebRequest.Create(Url);
             //Post请求方式  
             request.Method = "POST";
             //内容类型
             request.ContentType = "application/json";
 
-            string paraUrlCoded = jsonParas;
-
             byte[] payload;
             //将Json字符串转化为字节  
-            payload = System.Text.Encoding.UTF8.GetBytes(paraUrlCoded);
+            payload = System.Text.Encoding.UTF8.GetBytes(jsonParas);
             //设置请求的ContentLength   
             request.ContentLength = payload.Length;
             //发送请求，获得请求流 
@@ -73,7 +69,7 @@ namespace MedicalInsurance.Common
         /// <param name="url">请求地址</param>
         /// <param name="strParams">请求参数</param>
         public Boolean Download(string url, string strParams)
-	    {
+        {
             FileStream objFs = null;
             try
             {
@@ -96,20 +92,17 @@ namespace MedicalInsurance.Common
                 }
 
                 objFs = new FileStream(filePath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
-                string strURL = url;
                 //创建一个HTTP请求  
                 HttpWebRequest request;
-                request = (HttpWebRequest)WebRequest.Create(strURL);
+                request = (HttpWebRequest)WebRequest.Create(url);
                 //Post请求方式  
                 request.Method = "POST";
                 //内容类型
                 request.ContentType = "application/json";
 
-                string strRequest = strParams;
-
                 byte[] payload;
                 //将Json字符串转化为字节  
-                payload = System.Text.Encoding.UTF8.GetBytes(strRequest);
+                payload = System.Text.Encoding.UTF8.GetBytes(strParams);
                 request.ContentLength = payload.Length;
                 //发送请求，获得请求流 
                 Stream writer;
@@ -134,11 +127,9 @@ namespace MedicalInsurance.Common
 
                 //把服务器数据写入到文件中
                 byte[] bytes = new byte[1024];
-                int readIndex = 0;
                 int read = objStream.Read(bytes, 0, bytes.Length);
                 while (read > 0)
                 {
-                    readIndex += read;
                     objFs.Write(bytes, 0, read);
                     read = objStream.Read(bytes, 0, bytes.Length);
 

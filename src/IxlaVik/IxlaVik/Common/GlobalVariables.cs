@@ -1,8 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Runtime.CompilerServices;
-using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -274,7 +271,7 @@ namespace MedicalInsurance.Common
 
             if (!Directory.Exists(SaveFileDir))
             {
-                DirectoryInfo DInfo = Directory.CreateDirectory(SaveFileDir);
+                Directory.CreateDirectory(SaveFileDir);
             }
 
             if (!File.Exists(SaveFileDir + @"\" + SaveFileName))
@@ -304,7 +301,7 @@ namespace MedicalInsurance.Common
             string beginTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss ffff");
             if (!Directory.Exists(SaveFileDir))
             {
-                DirectoryInfo DInfo = Directory.CreateDirectory(SaveFileDir);
+                Directory.CreateDirectory(SaveFileDir);
             }
 
             if (!File.Exists(SaveFileDir + @"\" + SaveFileName))
@@ -338,8 +335,7 @@ namespace MedicalInsurance.Common
             json.mdtrtarea_admvs = areaCode;//就诊医保区
             json.insuplc_admdvs = patientMedInsuAreaCode;//参保医保区
             json.recer_sys_code = recivedSystemCode;//接收方系统编号
-            Common clas = (new Common());
-            json.dev_no = clas.GetMAC();//设备编码
+            json.dev_no = new Common().GetMAC();//设备编码
             json.dev_safe_info = deviceSafetyInfo;//设备数字身份安全码DSIS
             json.cainfo = certificationAuthorityInfo;//认证机构标识及验证信息
             json.signtype =signatureType;//签名方式
