@@ -16,9 +16,9 @@ namespace MedicalInsurance.Business
             objInput.logonHospID = GlobalVariables.hospitalDr;
             JObject js = JsonHelper.getIrisServiceInparamBaseJson("09010039", objInput);
 
-            InvokeHelper DllHelper = new InvokeHelper();
+            InvokeHelper invokeHelper = new InvokeHelper();
 
-            return DllHelper.invokeHISService(js.ToString(), "获取医院列表");
+            return invokeHelper.invokeHISService(js.ToString(), "获取医院列表");
         }
     }
 }

@@ -100,7 +100,7 @@ namespace MedicalInsurance.Business
         public int getPlatformHospitalDr(string hospID, out string hospDr)
         {
             string str = "SELECT * FROM CB_HOSPITAL WHERE HisHospital_Dr = '" + (hospID ?? "").Replace("'", "''") + "'";
-            JObject intParam = new JObject();
+            JObject inParam = new JObject();
             JObject jsonObjIn = new JObject();
 
             string errorMessage = "";
@@ -108,8 +108,8 @@ namespace MedicalInsurance.Business
             try
             {
                 InvokeHelper ivh = new InvokeHelper();
-                intParam.Add("sqlStr", str);
-                jsonObjIn = JsonHelper.getIrisServiceInparamBaseJson("01030001", intParam);                   //组织业务平台接口需要的inparam
+                inParam.Add("sqlStr", str);
+                jsonObjIn = JsonHelper.getIrisServiceInparamBaseJson("01030001", inParam);                   //组织业务平台接口需要的inparam
                 JObject jsonObjOut = ivh.invokeInsuService(jsonObjIn.ToString(), "获取平台医院信息");
 
                 if (JsonHelper.parseBusinessJson(jsonObjOut, out errorMessage) != 0)
