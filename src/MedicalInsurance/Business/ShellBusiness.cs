@@ -35,7 +35,6 @@ namespace MedicalInsurance.Business
                         data.HospitalName = FIChooseForm.hospitalName;
                         data.InterfaceID = FIChooseForm.interfaceID;
                         data.ID = FIChooseForm.interfaceDr;
-                        data.HospitalName = FIChooseForm.hospitalName;
                         data.operatorNO = FIChooseForm.operatorNO;
                         data.operatorName = FIChooseForm.operatorName;
                         data.insuRegionInterfaceDr = FIChooseForm.insuRegionInterfaceDr;
